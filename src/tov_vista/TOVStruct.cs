@@ -500,15 +500,6 @@ namespace tov_vista
                 Boolean bExp = false;
 
                 string2 = null;
-                // Quoted text is taken from the raw line before spaces are stripped, so spaces
-                // inside the quotes are kept. An opening quote with no closing quote makes
-                // Substring throw outside the try block.
-                index = line.IndexOf("\"");
-                if (index != -1)
-                {
-                    index++;
-                    string2 = line.Substring(index, line.IndexOf("\"", index) - index);
-                }
 
                 // Spaces are removed so the hex pairs sit at fixed offsets. Byte i starts at
                 // character 8 + 2*i, after "AA55", the opcode and the length.
@@ -519,6 +510,16 @@ namespace tov_vista
                     {
                         try
                         {
+                            // Quoted text is taken from the raw line before spaces are stripped, so
+                            // spaces inside the quotes are kept. An opening quote with no closing
+                            // quote makes Substring throw, and the line is counted as an error.
+                            index = line.IndexOf("\"");
+                            if (index != -1)
+                            {
+                                index++;
+                                string2 = line.Substring(index, line.IndexOf("\"", index) - index);
+                            }
+
                             tmp_str = string1.Substring(4, 2);
                             opcode = System.Convert.ToByte(tmp_str, 16);
                             tmp_str = string1.Substring(6, 2);
@@ -974,8 +975,7 @@ namespace tov_vista
                         config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
                         break;
                     case "Force Carriage Return":
-                        // Unlike the other entries, this header line has no sequence number.
-                        config_sb.Append("// " + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", PrintControl.ForceCarriageReturn ? 1 : 0);
@@ -1078,9 +1078,6 @@ namespace tov_vista
         /* Function that converts 6-byte BCD into float value */
         public void Convert_bcd6_to_float_value()
         {
-            /* Set fixed value for exception 8 */
-            ExceptionValue[7] = new byte[] { 0x65, 0x43, 0x21, 0x12 };
-
             for (int exc_no = 0; exc_no < 16; exc_no++)
             {
                 // Each byte holds two BCD digits, high nibble first, so four bytes give six
