@@ -44,7 +44,11 @@ namespace iTIVO_config
 
         internal void SaveConfigFile(string filename)
         {
-            tov.generate_config_cmdlines();
+            if (tov.generate_config_cmdlines() == false)
+            {
+                labelStatus.Text = "Config not saved to " + filename;
+                return;
+            }
             File.Copy(".\\datafiles\\tmp_download_n_saveconfig.txt", filename, true);
             labelStatus.Text = "Config saved to " + filename;
         }

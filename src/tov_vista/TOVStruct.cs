@@ -786,7 +786,7 @@ namespace tov_vista
         }
 
         /* Generate Config Command Lines */
-        public void generate_config_cmdlines()
+        public Boolean generate_config_cmdlines()
         {
             String string1 = "AA55 ";
             // Everything after the data bytes is padding. When the line is read back, the FF is
@@ -1071,8 +1071,11 @@ namespace tov_vista
             }
             catch
             {
+                // The file could not be written, so the caller must not copy what it holds.
+                return false;
             }
 
+            return true;
         }
 
         /* Function that converts 6-byte BCD into float value */
