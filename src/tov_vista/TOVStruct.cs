@@ -497,7 +497,6 @@ namespace tov_vista
                 byte opcode;
                 byte inputvalue_len;
                 String tmp_str = null;
-                Boolean bExp = false;
 
                 string2 = null;
 
@@ -540,7 +539,6 @@ namespace tov_vista
                                 else
                                 {
                                     /* we reached the end of the byte data part */
-                                    bExp = true;
                                     break;
                                 }
                             }

@@ -34,11 +34,8 @@ namespace tov_vista
         public byte[] StringToByte(string text)
         {
 
-            byte[] re_text;
-
             // UTF-16 little-endian, two bytes per char, with no byte order mark.
-            re_text = Encoding.Unicode.GetBytes(text);
-            return re_text;
+            return Encoding.Unicode.GetBytes(text);
 
         }
 
