@@ -490,22 +490,22 @@ namespace tov_vista
             string line;
             while ((line = readfile.ReadLine()) != null)
             {
-                String string1;
-                String string2;
+                String nospace_line;
+                String quoted_str;
                 int index = 0;
                 byte[] inputvalue = new byte[100];
                 byte opcode;
                 byte inputvalue_len;
                 String tmp_str = null;
 
-                string2 = null;
+                quoted_str = null;
 
                 // Spaces are removed so the hex pairs sit at fixed offsets. Byte i starts at
                 // character 8 + 2*i, after "AA55", the opcode and the length.
-                string1 = line.Replace(" ", "");
-                if (string1.Length >= 4)
+                nospace_line = line.Replace(" ", "");
+                if (nospace_line.Length >= 4)
                 {
-                    if (String.Compare(string1.Substring(0, 4), "AA55", true) == 0)
+                    if (String.Compare(nospace_line.Substring(0, 4), "AA55", true) == 0)
                     {
                         try
                         {
@@ -516,12 +516,12 @@ namespace tov_vista
                             if (index != -1)
                             {
                                 index++;
-                                string2 = line.Substring(index, line.IndexOf("\"", index) - index);
+                                quoted_str = line.Substring(index, line.IndexOf("\"", index) - index);
                             }
 
-                            tmp_str = string1.Substring(4, 2);
+                            tmp_str = nospace_line.Substring(4, 2);
                             opcode = System.Convert.ToByte(tmp_str, 16);
-                            tmp_str = string1.Substring(6, 2);
+                            tmp_str = nospace_line.Substring(6, 2);
                             inputvalue_len = System.Convert.ToByte(tmp_str, 16);
 
                             int i;
@@ -531,9 +531,9 @@ namespace tov_vista
                             {
                                 // A quote in a data position ends the byte list early. The bytes
                                 // not parsed stay zero from the fresh buffer.
-                                if (string1[8 + i * 2] != '"')
+                                if (nospace_line[8 + i * 2] != '"')
                                 {
-                                    tmp_str = string1.Substring(8 + i * 2, 2);
+                                    tmp_str = nospace_line.Substring(8 + i * 2, 2);
                                     inputvalue[i] = System.Convert.ToByte(tmp_str, 16);
                                 }
                                 else
@@ -545,7 +545,7 @@ namespace tov_vista
 
                             // Each line is applied as soon as it is parsed. When an opcode appears
                             // twice, the later line wins.
-                            if (InterpretCommandLine(opcode, inputvalue, string2) == true)
+                            if (InterpretCommandLine(opcode, inputvalue, quoted_str) == true)
                             {
                                 loadcfg_count++;
                             }
@@ -786,11 +786,11 @@ namespace tov_vista
         /* Generate Config Command Lines */
         public Boolean generate_config_cmdlines()
         {
-            String string1 = "AA55 ";
+            String linePrefix = "AA55 ";
             // Everything after the data bytes is padding. When the line is read back, the FF is
             // parsed only if the length field reaches it, and the X characters are never parsed
             // because the length stops the loop first.
-            String string2 = " FFXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXX";
+            String linePadding = " FFXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXX";
 
             config_sb.Clear();
 
@@ -806,14 +806,14 @@ namespace tov_vista
                 switch (cmd.OpStr)
                 {
                     case "Display Offset":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + Environment.NewLine).Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + Environment.NewLine).Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2}", DisplayControl.xoff, DisplayControl.yoff);
-                        config_sb.Append(tmpstr).Append(string2 + Environment.NewLine + Environment.NewLine);
+                        config_sb.Append(tmpstr).Append(linePadding + Environment.NewLine + Environment.NewLine);
                         break;
                     case "Display Attribute":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2} {2:X2} {3:X2}", 
@@ -821,17 +821,17 @@ namespace tov_vista
                             DisplayControl.BackGroundIntensity, 
                             DisplayControl.BackGroundEnable ? 1 : 0, 
                             (byte)DisplayControl.CharSize);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Transparent Text":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", DisplayControl.TransparentEnable ? 1 : 0);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Print Control":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} {8:X2}",
@@ -844,34 +844,34 @@ namespace tov_vista
                             PrintControl.ClearTimerEnable ? 0 : 1,
                             PrintControl.ExceptTimerEnable ? 0 : 1,
                             (byte)PrintControl.Formatting);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Device Startup String":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         // The startup string is carried only inside the quotes; the length field
                         // is written but no data bytes precede the quote.
                         tmpstr = "\"" + TOVInfo.StartupString + "\"";
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Skip Chars":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", PrintControl.SkipChars);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Device ID":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         // Written high byte first, the same order the 0x14 reader expects.
                         tmpstr = String.Format("{0:X2} {1:X2}", (byte)(TOVInfo.ID >> 8), (byte)TOVInfo.ID);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Alarm 1 & 2":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} {8:X2} {9:X2}",
@@ -885,26 +885,26 @@ namespace tov_vista
                             (byte)Alarm2_Control.ContactTrig,
                             (byte)Alarm2_Control.AlarmOutput,
                             Alarm2_Control.AlarmActivationTime);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Drawer Time":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", Alarm1_Control.DrawerOpeningTime);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Input Trigger":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2}",
                             (byte)Alarm1_Control.ContactType,
                             (byte)Alarm2_Control.ContactType);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "COM1_ECR":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
 
@@ -941,10 +941,10 @@ namespace tov_vista
                         }
 
                         tmpstr = String.Format("{0:X2} {1:X2}", n1, n2);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "COM2_PROG":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
 
@@ -961,52 +961,52 @@ namespace tov_vista
                         }
 
                         tmpstr = String.Format("{0:X2} {1:X2}", n1, n2);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Buzzer Volume":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         // The index must stay within 0..7, the size of BuzzerVolumeTable. The
                         // reader only produces values in that range.
                         tmpstr = String.Format("{0:X2}", BuzzerVolumeTable[TOVInfo.BuzzerVolumeIndex]);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Force Carriage Return":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", PrintControl.ForceCarriageReturn ? 1 : 0);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Alt-Currency":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", (byte)PrintControl.AltCurrency);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Minimum Chars":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", PrintControl.MinChars);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     case "Printer Emulation":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2}", (byte)PrintControl.COM1PortEmulation);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
                     /* Logging register */
                     case "Memory Logging & Com2 Printing":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2}", (byte)Log.MemLogType, (byte)Log.PCLogType);
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         break;
 
                     /* Exceptions */
@@ -1026,7 +1026,7 @@ namespace tov_vista
                     case "Exception String14":
                     case "Exception String15":
                     case "Exception String16":
-                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(string1);
+                        config_sb.Append("// " + opCount + "." + cmd.OpStr + "\r\n").Append(linePrefix);
                         tmpstr = String.Format("{0:X2} {1:X2} ", cmd.OpCode, cmd.Length);
                         config_sb.Append(tmpstr);
                         tmpstr = String.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} ",
@@ -1042,7 +1042,7 @@ namespace tov_vista
                         // bytes end the hex part. A quote inside the string would cut it short
                         // when read back.
                         tmpstr += "\"" + Exception[exceptionCount].Str + "\"";
-                        config_sb.Append(tmpstr).Append(string2 + "\r\n\r\n");
+                        config_sb.Append(tmpstr).Append(linePadding + "\r\n\r\n");
                         // Exception slots are assigned in table order. This relies on the sixteen
                         // exception entries in CommandTable appearing in ascending order.
                         exceptionCount++;
