@@ -749,7 +749,7 @@ namespace tov_vista
                     break;
                 case 0x70:
                     // The raw byte is bucketed into the index of the largest BuzzerVolumeTable
-                    // entry not above it. Example: 20 gives index 4 (table value 16). Writing then
+                    // entry not above it. Example: 20 gives index 5 (table value 16). Writing then
                     // emits 16, not 20.
                     if (indat[0] < 1)
                         TOVInfo.BuzzerVolumeIndex = 0;
