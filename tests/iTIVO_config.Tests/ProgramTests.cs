@@ -12,10 +12,10 @@ using Xunit;
 namespace iTIVO_config.Tests
 {
     /// <summary>
-    /// One test a job, through MainForm and TOVStruct as the program joins them. The tests run in
-    /// the build output folder, where datafiles\cfg_default.txt is copied.
+    /// What the program does, one test each, through MainForm and TOVStruct as the program joins
+    /// them. The tests run in the build output folder, where datafiles\cfg_default.txt is copied.
     /// </summary>
-    public class JobTests
+    public class ProgramTests
     {
         static string TempFile(params string[] lines)
         {
